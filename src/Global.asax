@@ -1,0 +1,1 @@
+<%@ Application Inherits="mvcClassicgrid.MvcApplication" Language="C#" %>
