@@ -89,5 +89,29 @@ namespace mvcClassicgrid.Tests
                 command.ExecuteNonQuery();
             }
         }
+
+        [Fact]
+        public void GridPageShowsTheFirstPage()
+        {
+            var page = site.Get("/Grid/GridFeatures");
+            Assert.Contains("<h2>Grid</h2>", page);
+            Assert.Contains("<td>10001</td>", page);
+            Assert.Contains("<td>10005</td>", page);
+            Assert.DoesNotContain("10006", page);
+        }
+
+        [Fact]
+        public void GridPagingAnswersThePageAndTheTotal()
+        {
+            var page = site.Post("/Grid/GridFeatures", new NameValueCollection { { "StartIndex", "5" }, { "PageSize", "5" } });
+            Assert.Contains("\"UniversityCode\":10006", page);
+            Assert.Contains("\"UniversityCode\":10010", page);
+            Assert.DoesNotContain("10005", page);
+            Assert.Contains("\"count\":10", page);
+
+            var all = site.Post("/Grid/GridFeatures", new NameValueCollection());
+            Assert.Contains("\"UniversityCode\":10001", all);
+            Assert.Contains("\"UniversityCode\":10010", all);
+        }
     }
 }
