@@ -1,7 +1,10 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Web;
 using System.Web.SessionState;
+using mvcClassicgrid.Filters;
 using mvcClassicgrid.Models;
 using Xunit;
 
@@ -41,6 +44,13 @@ namespace mvcClassicgrid.Tests
 
             StartSession();
             Assert.Equal(100, OrderRepository.GetAllRecords().Count);
+        }
+
+        [Fact]
+        public void MembershipSetUpFailureEndsTheRequest()
+        {
+            var error = Assert.Throws<TargetInvocationException>(() => new InitializeSimpleMembershipAttribute().OnActionExecuting(null));
+            Assert.IsType<InvalidOperationException>(error.InnerException);
         }
 
         private static void StartSession()
