@@ -20,9 +20,10 @@ namespace mvcClassicgrid.Tests
 
         public SiteFixture()
         {
-            if (Directory.Exists(Path.Combine(Root, "src/App_Data")))
+            var data = Path.Combine(Root, "src/App_Data");
+            if (Directory.Exists(data))
             {
-                Directory.Delete(Path.Combine(Root, "src/App_Data"), true);
+                Directory.Delete(data, true);
             }
             site = Process.Start(new ProcessStartInfo("bash", "start.sh") { WorkingDirectory = Root, UseShellExecute = false });
             for (var tries = 0; ; tries++)
