@@ -25,26 +25,26 @@ namespace mvcClassicgrid.Models
                 List<Student> order = new List<Student> { };
                 // Codes start at 10001 and rise by 1 with no gaps; pass 0 gives 10001 to 10010,
                 // pass 1 gives 10011 to 10020, and the last code is 22000.
-                int shipID = 10000;
+                int baseCode = 10000;
                 for (long i = 0; i < 1200; i++)
                 {
                     foreach (var curr in new[] {
-                        new Student( ) { UniversityCode = shipID + 1, CourseFees = 2000, CGPA = 7.52, Duration=90,  Title="Distributed Component Architecture"},
-                            new Student( ) { UniversityCode = shipID + 2, CourseFees = 1000, CGPA = 9.55, Duration=60,  Title="Data Structures"},
-                            new Student( ) { UniversityCode = shipID + 3, CourseFees = 1750, CGPA = 9.03, Duration=75,  Title="Neural Networks"},
-                            new Student( ) { UniversityCode = shipID + 4, CourseFees = 2000, CGPA = 8.91, Duration=90,  Title="Genetic Algorithms"},
-                            new Student( ) { UniversityCode = shipID + 5, CourseFees = 1000, CGPA = 9.55, Duration=30,  Title="Grid Computing"},
-                            new Student( ) { UniversityCode = shipID + 6, CourseFees = 2500, CGPA = 9.87, Duration=60,  Title="Cloud Computing"},
-                            new Student( ) { UniversityCode = shipID + 7, CourseFees = 1500, CGPA = 9.75, Duration=90,  Title="Enterprise Computing"},
-                            new Student( ) { UniversityCode = shipID + 8, CourseFees = 1250, CGPA = 9.66, Duration=45,  Title="Mobile Computing"},
-                            new Student( ) { UniversityCode = shipID + 9, CourseFees = 1000, CGPA = 8.33, Duration=60,  Title="WAP and XML"},
-                            new Student( ) { UniversityCode = shipID + 10, CourseFees = 1500, CGPA = 8.66, Duration=75,  Title="Design Patterns"},
+                        new Student( ) { UniversityCode = baseCode + 1, CourseFees = 2000, CGPA = 7.52, Duration=90,  Title="Distributed Component Architecture"},
+                            new Student( ) { UniversityCode = baseCode + 2, CourseFees = 1000, CGPA = 9.55, Duration=60,  Title="Data Structures"},
+                            new Student( ) { UniversityCode = baseCode + 3, CourseFees = 1750, CGPA = 9.03, Duration=75,  Title="Neural Networks"},
+                            new Student( ) { UniversityCode = baseCode + 4, CourseFees = 2000, CGPA = 8.91, Duration=90,  Title="Genetic Algorithms"},
+                            new Student( ) { UniversityCode = baseCode + 5, CourseFees = 1000, CGPA = 9.55, Duration=30,  Title="Grid Computing"},
+                            new Student( ) { UniversityCode = baseCode + 6, CourseFees = 2500, CGPA = 9.87, Duration=60,  Title="Cloud Computing"},
+                            new Student( ) { UniversityCode = baseCode + 7, CourseFees = 1500, CGPA = 9.75, Duration=90,  Title="Enterprise Computing"},
+                            new Student( ) { UniversityCode = baseCode + 8, CourseFees = 1250, CGPA = 9.66, Duration=45,  Title="Mobile Computing"},
+                            new Student( ) { UniversityCode = baseCode + 9, CourseFees = 1000, CGPA = 8.33, Duration=60,  Title="WAP and XML"},
+                            new Student( ) { UniversityCode = baseCode + 10, CourseFees = 1500, CGPA = 8.66, Duration=75,  Title="Design Patterns"},
                     })
                     {
                         order.Add(curr);
                     }
                     // Moves the base on by the 10 items added, so codes stay unique across passes.
-                    shipID = shipID + 10;
+                    baseCode = baseCode + 10;
                 }
 
                 return order;
